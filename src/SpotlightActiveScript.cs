@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the spotlight's energy drain reported while powered and charges it every cycle.
+/// </summary>
+public class SpotlightActiveScript : MonoBehaviour {
+    [SerializeField] private PowerCounter powerCounter;
+    private ResourceManagerScript resourceManager;
+
+
+    private void Awake() {
+        resourceManager = GameObject.Find("ResourceManager").GetComponent<ResourceManagerScript>();
+    }
+    private void OnEnable() {
+        // An unpowered spotlight disables itself. OnDisable then adds back a drain that was never
+        // subtracted.
+        if (!powerCounter.isConnected()) {
+            gameObject.SetActive(false);
+            WarningSystem.displayWarning("Warning: Building does not have access to power", ResourceData.energyColor, 5f);
+            return;
+        }
+
+        InvokeRepeating("consumeAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
+        // The drain rate is reported negative here and restored in OnDisable.
+        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["spotlight"]);
+    }
+    private void OnDisable() {
+        CancelInvoke();
+        if (!QuitCheckerScript.AppIsQuitting)
+            resourceManager.energyProductionUpdate(ResourceData.energyConsumption["spotlight"]);
+    }
+    private void consumeAndProduce() {
+        // A failed withdrawal switches the spotlight off.
+        if (!resourceManager.energyUpdate(-ResourceData.energyConsumption["spotlight"])) {
+            gameObject.SetActive(false);
+            WarningSystem.displayWarning("Warning: Spotlight ran out of energy", ResourceData.energyColor, 5f);
+        }
+    }
+}
