@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example on a prefs file of the test's own and types its commands.</summary>
+public abstract class Driver : IDisposable
+{
+    protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    protected void Start(string enemy = "EnemyT1", int seed = 1)
+    {
+        PlayerPrefs.FilePath = prefsFile;
+        UnityEngine.Random.InitState(seed);
+        Game.Start(enemy);
+    }
+
+    /// <summary>Runs the commands in order and returns what they printed.</summary>
+    protected string Run(params string[] commands)
+    {
+        string printed = "";
+        foreach (string command in commands) printed += Game.Execute(command);
+        return printed;
+    }
+
+    protected static GameObject Find(string path)
+    {
+        foreach (GameObject o in EngineHost.Objects)
+            if (Game.PathOf(o.transform).EndsWith(path) && o.activeInHierarchy) return o;
+        return null;
+    }
+
+    protected static string TextOf(string path) => Find(path)?.GetComponent<Text>().text;
+
+    public void Dispose()
+    {
+        Assert.Equal(0, EngineHost.ExceptionCount);
+        EngineHost.Quit();
+        Time.timeScale = 1;
+        File.Delete(prefsFile);
+    }
+}
