@@ -19,6 +19,17 @@ public abstract class Driver : IDisposable
         Game.Start(enemy);
     }
 
+    /// <summary>Writes a save to the test's prefs file before the game starts.</summary>
+    protected void Save(params (string key, object value)[] values)
+    {
+        PlayerPrefs.FilePath = prefsFile;
+        PlayerPrefs.DeleteAll();
+        foreach (var (key, value) in values)
+            if (value is float f) PlayerPrefs.SetFloat(key, f);
+            else PlayerPrefs.SetInt(key, (int)value);
+        PlayerPrefs.Save();
+    }
+
     /// <summary>Runs the commands in order and returns what they printed.</summary>
     protected string Run(params string[] commands)
     {
