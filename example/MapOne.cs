@@ -68,7 +68,7 @@ namespace Example
             foreach (var (label, prefab, infoPanel) in Buildings(prefabs, bullet))
             {
                 Button button = Button(label, buildMenu, () => actions.setBuilding(prefab.transform), () => status.setIsToBuildSelected(true));
-                infoPanel(Make(label.Replace(" ", "") + "InfoPanel", button.transform, layer: "UI"));
+                infoPanel(Make(prefab.name + "InfoPanel", button.transform, layer: "UI"));
             }
             GameObject enemy = Enemy(prefabs, Game.Enemy, shot);
 

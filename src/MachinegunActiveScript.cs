@@ -12,8 +12,9 @@ public class MachinegunActiveScript : MonoBehaviour {
         resourceManager = GameObject.Find("ResourceManager").GetComponent<ResourceManagerScript>();
     }
     private void OnEnable() {
-        // A building without power disables itself at once. Its OnDisable then adds the
-        // consumption back even though it was never subtracted.
+        // The drain is reported first, so the OnDisable that follows an unpowered start gives
+        // back only what was taken.
+        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["machinegun"]);
         if (!powerCounter.isConnected()) {
             gameObject.SetActive(false);
             WarningSystem.displayWarning("Warning: Building does not have access to power", ResourceData.energyColor, 5f);
@@ -21,7 +22,6 @@ public class MachinegunActiveScript : MonoBehaviour {
         }
 
         InvokeRepeating("consumeAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
-        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["machinegun"]);
     }
     private void OnDisable() {
         CancelInvoke();

@@ -14,14 +14,15 @@ public class MiningDrillActiveScript : MonoBehaviour {
         resourceManager = GameObject.Find("ResourceManager").GetComponent<ResourceManagerScript>();
     }
     private void OnEnable() {
+        // The energy drain is charged before the power and tile checks, and OnDisable restores it
+        // on every exit path, including the early ones. No product is counted until one is chosen.
+        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["miningDrill"]);
+        product = "none";
         if (!powerCounter.isConnected()) {
             gameObject.SetActive(false);
             WarningSystem.displayWarning("Warning: Building does not have access to power", ResourceData.energyColor, 5f);
             return;
         }
-        // The energy drain is charged before the tile checks, and OnDisable restores it on every
-        // exit path, including the early ones.
-        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["miningDrill"]);
 
         // Only the collider at the drill's exact centre on the Minables layer is checked.
         Collider2D collider = Physics2D.OverlapPoint(transform.position, LayerMask.GetMask("Minables"));

@@ -12,8 +12,9 @@ public class PowerStationActiveScript : MonoBehaviour {
         resourceManager = GameObject.Find("ResourceManager").GetComponent<ResourceManagerScript>();
     }
     private void OnEnable() {
-        // An unpowered station disables itself. OnDisable then adds back a drain that was never
-        // subtracted.
+        // The drain is reported first, so the OnDisable that follows an unpowered start gives
+        // back only what was taken.
+        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["powerStation"]);
         if (!powerCounter.isConnected()) {
             gameObject.SetActive(false);
             WarningSystem.displayWarning("Warning: Building does not have access to power", ResourceData.energyColor, 5f);
@@ -21,8 +22,6 @@ public class PowerStationActiveScript : MonoBehaviour {
         }
 
         InvokeRepeating("consumeAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
-        // The drain rate is reported negative here and restored in OnDisable.
-        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["powerStation"]);
     }
     private void OnDisable() {
         CancelInvoke();

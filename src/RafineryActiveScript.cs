@@ -18,6 +18,9 @@ public class RafineryActiveScript : MonoBehaviour {
         setProductionToRedOre();
     }
     private void OnEnable() {
+        // The drain is reported first, so the OnDisable that follows an unpowered start gives
+        // back only what was taken.
+        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["rafinery"]);
         if (!powerCounter.isConnected()) {
             gameObject.SetActive(false);
             WarningSystem.displayWarning("Warning: Building does not have access to power", ResourceData.energyColor, 5f);
@@ -25,7 +28,6 @@ public class RafineryActiveScript : MonoBehaviour {
         }
 
         // Energy upkeep runs on its own schedule, separate from the ore cycle.
-        resourceManager.energyProductionUpdate(-ResourceData.energyConsumption["rafinery"]);
         InvokeRepeating("consumeEnergy", BuildingData.productionCycle, BuildingData.productionCycle);
     }
     private void OnDisable() {
@@ -40,9 +42,8 @@ public class RafineryActiveScript : MonoBehaviour {
         }
     }
     public void setProductionToRedOre() {
-        // CancelInvoke also cancels the energy upkeep. After switching ore, only the ore cycle
-        // runs.
-        CancelInvoke();
+        // Only the ore cycle is cancelled; the energy upkeep keeps its own schedule.
+        cancelOreCycle();
         // The previous ore and crystal rates are reversed before the new pair is charged, so no
         // rate is left counted twice.
         undoOreConsumption();
@@ -53,7 +54,7 @@ public class RafineryActiveScript : MonoBehaviour {
         InvokeRepeating("consumeRedOreAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
     }
     public void setProductionToGreenOre() {
-        CancelInvoke();
+        cancelOreCycle();
         undoOreConsumption();
 
         currentOre = "greenOre";
@@ -62,13 +63,18 @@ public class RafineryActiveScript : MonoBehaviour {
         InvokeRepeating("consumeGreenOreAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
     }
     public void setProductionToBlueOre() {
-        CancelInvoke();
+        cancelOreCycle();
         undoOreConsumption();
 
         currentOre = "blueOre";
         resourceManager.blueOreProductionUpdate(-ResourceData.rafineryOreConsumption);
         resourceManager.blueCrystalsProductionUpdate(ResourceData.rafineryCrystalProduction);
         InvokeRepeating("consumeBlueOreAndProduce", BuildingData.productionCycle, BuildingData.productionCycle);
+    }
+    private void cancelOreCycle() {
+        CancelInvoke("consumeRedOreAndProduce");
+        CancelInvoke("consumeGreenOreAndProduce");
+        CancelInvoke("consumeBlueOreAndProduce");
     }
     /// <summary>
     /// If ore is short, no crystals are made and the refinery shuts down.
