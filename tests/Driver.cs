@@ -45,6 +45,25 @@ public abstract class Driver : IDisposable
         return null;
     }
 
+    /// <summary>Starts on a fresh save (or the one given) and plays "Map one".</summary>
+    protected void Play(params (string key, object value)[] save)
+    {
+        if (save.Length > 0) Save(save);
+        Start();
+        Run("click Play", "wait 0.1");
+    }
+
+    /// <summary>Picks a building from the build menu, places it at each tile, and leaves build mode.</summary>
+    protected void Build(string building, params (int x, int y)[] tiles)
+    {
+        Run("click " + building);
+        foreach (var (x, y) in tiles) Run($"mouse {x} {y}", "left");
+        Run("right", "wait 0.1");
+    }
+
+    protected static int Amount(string resource) => int.Parse(TextOf("ResourceTable/" + resource));
+    protected static string Warning => TextOf("WarningSystem/Warning");
+
     protected static string TextOf(string path) => Find(path)?.GetComponent<Text>().text;
 
     public void Dispose()
