@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,6 +60,38 @@ public abstract class Driver : IDisposable
         Run("click " + building);
         foreach (var (x, y) in tiles) Run($"mouse {x} {y}", "left");
         Run("right", "wait 0.1");
+    }
+
+    /// <summary>Places a copy of the map's enemy prefab, as the spawner does, and sets its pace.</summary>
+    protected static GameObject SpawnEnemy(float x, float y, float speed = 1.5f)
+    {
+        GameObject prefab = null;
+        foreach (GameObject o in EngineHost.Objects)
+            if (o.tag == "Enemy" && o.transform.parent != null && o.transform.parent.name == "Prefabs") prefab = o;
+        GameObject enemy = UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+        enemy.GetComponent<Pathfinding.AIPath>().maxSpeed = speed;
+        return enemy;
+    }
+
+    protected static void StopSpawner() => Find("EnemySpawner").SetActive(false);
+
+    protected static T Field<T>(object target, string name)
+        => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+    protected static void SetField(object target, string name, object value)
+    {
+        FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        field.SetValue(target, field.FieldType.IsEnum && value is string s ? Enum.Parse(field.FieldType, s) : value);
+    }
+
+    protected static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     protected static int Amount(string resource) => int.Parse(TextOf("ResourceTable/" + resource));

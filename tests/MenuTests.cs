@@ -9,16 +9,6 @@ public class MenuTests : Driver
     static Button ButtonOf(string path) => Find(path).GetComponent<Button>();
     static bool Ticked(string button) => Find(button + "/Tick") != null;
 
-    static string Logged(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     string StartLogged() => Logged(() => Start());
 
     [Fact]
