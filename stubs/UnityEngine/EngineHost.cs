@@ -324,7 +324,8 @@ namespace UnityEngine
             if (!methods.TryGetValue((type, name), out MethodInfo method))
             {
                 for (Type t = type; method == null && t != null; t = t.BaseType)
-                    method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (m.Name == name && (m.GetParameters().Length == args.Length || method == null && m.GetParameters().Length == 0)) method = m;
                 methods[(type, name)] = method;
             }
             if (method == null) return;
