@@ -24,12 +24,10 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 positiveInfinity => new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => Normalize(this);
         public static Vector3 Normalize(Vector3 v)
         {
             float m = v.magnitude;
@@ -92,7 +90,6 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
         public static void InitState(int seed) => generator = new System.Random(seed);
-        public static float value => (float)generator.NextDouble();
         /// <summary>Both ends included.</summary>
         public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
         /// <summary>The upper end excluded.</summary>

@@ -38,7 +38,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
 
         public GameObject(string name = "New Game Object")
         {
@@ -122,7 +121,7 @@ namespace UnityEngine
     }
 
     /// <summary>Position, rotation about z and scale, each taken from the parent.</summary>
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         [SerializeField] Vector3 m_LocalPosition;
         [SerializeField] float m_LocalAngle;
@@ -132,13 +131,10 @@ namespace UnityEngine
 
         public Transform parent => parentTransform;
         public Transform root => parentTransform is null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
@@ -166,17 +162,17 @@ namespace UnityEngine
             set => m_LocalAngle += (float)(Math.Atan2(value.y, value.x) * 180 / Math.PI) - angle;
         }
 
-        public Vector3 TransformDirection(Vector3 v)
+        internal Vector3 TransformDirection(Vector3 v)
         {
             double a = angle * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a);
             return new Vector3((float)(v.x * c - v.y * s), (float)(v.x * s + v.y * c), v.z);
         }
-        public Vector3 TransformPoint(Vector3 local)
+        internal Vector3 TransformPoint(Vector3 local)
         {
             Vector3 s = lossyScale;
             return position + TransformDirection(new Vector3(local.x * s.x, local.y * s.y, local.z * s.z));
         }
-        public Vector3 InverseTransformPoint(Vector3 world)
+        internal Vector3 InverseTransformPoint(Vector3 world)
         {
             Vector3 d = world - position, s = lossyScale;
             double a = -angle * Math.PI / 180, c = Math.Cos(a), sn = Math.Sin(a);

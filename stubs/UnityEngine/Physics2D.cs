@@ -28,7 +28,7 @@ namespace UnityEngine
         [SerializeField] Vector2 m_Offset;
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-        public Vector2 center => transform.TransformPoint(m_Offset);
+        internal Vector2 center => transform.TransformPoint(m_Offset);
         internal bool Active => !destroyed && gameObject.activeInHierarchy;
     }
 
@@ -67,10 +67,9 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        internal Collision2D(Collider2D other) { collider = other; }
+        readonly Collider2D other;
+        public GameObject gameObject => other.gameObject;
+        internal Collision2D(Collider2D other) { this.other = other; }
     }
 
     public static class Physics2D
@@ -82,7 +81,6 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
             => ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored[layer1, layer2];
 
         static IEnumerable<Collider2D> Query(int layerMask, Func<Collider2D, bool> hit)
         {

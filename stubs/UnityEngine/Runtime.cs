@@ -36,7 +36,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
-        public static void LogException(Exception exception) => EngineHost.LogException(exception);
     }
 
     /// <summary>Ints and floats under their keys, kept in a text file (one "i|f key value" a line) by Save.</summary>
@@ -75,7 +74,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteAll() => Values.Clear();
 
         public static void Save()
@@ -116,7 +114,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_OrthographicSize = 5;
         [SerializeField] int m_CullingMask = -1;
-        public bool orthographic => true;
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
 
