@@ -258,7 +258,6 @@ namespace Example
         {
             public GameObject root, active, communicator;
             public BuildingHealthScript health;
-            public PowerCounter power;
 
             public Prefab(Transform prefabs, string name, string id)
             {
@@ -269,11 +268,14 @@ namespace Example
                 communicator = Make("ActiveInfoCommunicator", Make("OtherParts", root.transform).transform, active: false);
             }
 
-            /// <summary>Adds the power counter after the building's own script, then the icon.</summary>
-            public void Power()
+            /// <summary>Adds the active script that the power counter (after the building's own script) switches, then the icon.</summary>
+            public T Power<T>() where T : Component, new()
             {
-                power = root.Add<PowerCounter>(("connectionsRequired", 1), ("activeParts", active));
+                T activeScript = active.AddComponent<T>();
+                var power = root.Add<PowerCounter>(("connectionsRequired", 1), ("activeParts", active));
+                Set(activeScript, "powerCounter", power);
                 active.Add<UnpoweredScript>(("unpoweredIcon", Make("UnpoweredIcon", root.transform)));
+                return activeScript;
             }
 
             public T Communicator<T>(params (string, object)[] fields) where T : Component, new()
@@ -288,9 +290,7 @@ namespace Example
         {
             var station = new Prefab(prefabs, "PowerStation", "powerStation");
             var stationScript = station.root.AddComponent<PowerStationScript>();
-            station.active.AddComponent<PowerStationActiveScript>();
-            station.Power();
-            Set(station.active.GetComponent<PowerStationActiveScript>(), "powerCounter", station.power);
+            station.Power<PowerStationActiveScript>();
             GameObject area = Make("BuildingArea", station.active.transform, layer: "BuildingAreas");
             Set(stationScript, "buildingArea", Box(area, 5, 5));
             Set(stationScript, "buildingAreaHighlight", Make("AreaHighlight", area.transform, layer: "EnergyHighlight").AddComponent<SpriteRenderer>());
@@ -299,17 +299,13 @@ namespace Example
 
             var drill = new Prefab(prefabs, "MiningDrill", "miningDrill");
             drill.root.AddComponent<MiningDrillScript>();
-            var drillActive = drill.active.AddComponent<MiningDrillActiveScript>();
-            drill.Power();
-            Set(drillActive, "powerCounter", drill.power);
+            var drillActive = drill.Power<MiningDrillActiveScript>();
             drill.active.Add<MiningDrillTopRotator>(("miningDrillTop", Make("DrillTop", drill.active.transform).transform));
             drill.Communicator<MiningDrillCommunicator>(("healthScript", drill.health), ("activeParts", drill.active), ("activeScript", drillActive));
 
             var pointLight = new Prefab(prefabs, "PointLight", "pointLight");
             var pointLightScript = pointLight.root.AddComponent<PointLightScript>();
-            pointLight.active.AddComponent<PointLightActiveScript>();
-            pointLight.Power();
-            Set(pointLight.active.GetComponent<PointLightActiveScript>(), "powerCounter", pointLight.power);
+            pointLight.Power<PointLightActiveScript>();
             GameObject light = Make("Light", pointLight.active.transform, layer: "Lights");
             Set(pointLightScript, "mainLight", light.AddComponent<Light2D>());
             Set(pointLightScript, "mainLightCollider", Circle(light, 1, true));
@@ -317,9 +313,7 @@ namespace Example
 
             var spotlight = new Prefab(prefabs, "Spotlight", "spotlight");
             var spotlightScript = spotlight.root.AddComponent<SpotlightScript>();
-            spotlight.active.AddComponent<SpotlightActiveScript>();
-            spotlight.Power();
-            Set(spotlight.active.GetComponent<SpotlightActiveScript>(), "powerCounter", spotlight.power);
+            spotlight.Power<SpotlightActiveScript>();
             Transform top = Make("Top", spotlight.active.transform).transform;
             GameObject lights = Make("Lights", spotlight.active.transform);
             Set(spotlightScript, "mainLight", lights.AddComponent<Light2D>());
@@ -331,9 +325,7 @@ namespace Example
 
             var machinegun = new Prefab(prefabs, "Machinegun", "machinegun");
             var machinegunScript = machinegun.root.AddComponent<MachinegunScript>();
-            machinegun.active.AddComponent<MachinegunActiveScript>();
-            machinegun.Power();
-            Set(machinegun.active.GetComponent<MachinegunActiveScript>(), "powerCounter", machinegun.power);
+            machinegun.Power<MachinegunActiveScript>();
             Transform gunTop = Make("Top", machinegun.active.transform).transform;
             Transform muzzle = Make("BulletSpawnPoint", gunTop, 0.6f, 0).transform;
             GameObject range = Make("Range", machinegun.active.transform, layer: "MachinegunRange");
@@ -343,16 +335,12 @@ namespace Example
 
             var generator = new Prefab(prefabs, "Generator", "generator");
             generator.root.AddComponent<GeneratorScript>();
-            var generatorActive = generator.active.AddComponent<GeneratorActiveScript>();
-            generator.Power();
-            Set(generatorActive, "powerCounter", generator.power);
+            var generatorActive = generator.Power<GeneratorActiveScript>();
             generator.Communicator<GeneratorCommunicator>(("healthScript", generator.health), ("activeParts", generator.active), ("activeScript", generatorActive));
 
             var rafinery = new Prefab(prefabs, "Rafinery", "rafinery");
             rafinery.root.AddComponent<RafineryScript>();
-            var rafineryActive = rafinery.active.AddComponent<RafineryActiveScript>();
-            rafinery.Power();
-            Set(rafineryActive, "powerCounter", rafinery.power);
+            var rafineryActive = rafinery.Power<RafineryActiveScript>();
             rafinery.Communicator<RafineryCommunicator>(("healthScript", rafinery.health), ("activeParts", rafinery.active), ("activeScript", rafineryActive));
 
             void Info<T>(GameObject panel, params string[] texts) where T : Component, new()
