@@ -13,6 +13,8 @@ public abstract class Driver : IDisposable
 {
     protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
+    protected Driver() => PlayerPrefs.FilePath = prefsFile;
+
     protected void Start(string enemy = "EnemyT1", int seed = 1)
     {
         PlayerPrefs.FilePath = prefsFile;
