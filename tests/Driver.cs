@@ -80,12 +80,6 @@ public abstract class Driver : IDisposable
     protected static T Field<T>(object target, string name)
         => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
-    protected static void SetField(object target, string name, object value)
-    {
-        FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-        field.SetValue(target, field.FieldType.IsEnum && value is string s ? Enum.Parse(field.FieldType, s) : value);
-    }
-
     protected static string Logged(Action action)
     {
         TextWriter console = Console.Out;

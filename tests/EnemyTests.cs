@@ -1,3 +1,4 @@
+using Example;
 using Pathfinding;
 using UnityEngine;
 using Xunit;
@@ -15,7 +16,6 @@ public class EnemyTests : Driver
 
     void PlayAgainst(string enemy)
     {
-        Save(("savePresent", 122), ("redCrystals", 0), ("greenCrystals", 0), ("blueCrystals", 0));
         Start(enemy);
         Run("click Play", "wait 0.1");
         StopSpawner();
@@ -73,8 +73,8 @@ public class EnemyTests : Driver
         GameObject scout = SpawnEnemy(1.2f, -1, 0), ally = SpawnEnemy(5, 5, 0);
         var scoutMind = scout.GetComponent<EnemyT3>();
         var allyMind = ally.GetComponent<EnemyT3>();
-        SetField(scoutMind, "randomWanderChance", 0f);
-        SetField(allyMind, "randomWanderChance", 0f);
+        Kit.Set(scoutMind, "randomWanderChance", 0f);
+        Kit.Set(allyMind, "randomWanderChance", 0f);
         Run("wait 0.6");
         Assert.True(Field<bool[]>(scoutMind, "knowsLocation")[0]);
         Assert.Equal(new Vector3(1, -1, 0), Field<Vector3[]>(scoutMind, "bestLocation")[0]);

@@ -1,3 +1,4 @@
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -102,9 +103,9 @@ public class FightTests : Driver
         var spawner = Find("EnemySpawner").GetComponent<EnemySpawner>();
         StopSpawner();
         foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy")) Object.Destroy(e);
-        SetField(spawner, "mode", mode);
-        SetField(spawner, "enemyLimit", limit);
-        SetField(spawner, "timeBetweenSpawns", 0.5f);
+        Kit.Set(spawner, "mode", mode);
+        Kit.Set(spawner, "enemyLimit", limit);
+        Kit.Set(spawner, "timeBetweenSpawns", 0.5f);
         Run("wait 0.1");
         spawner.gameObject.SetActive(true);
         Run("wait 20");

@@ -15,7 +15,6 @@ namespace UnityEngine.InputSystem
         public struct CallbackContext
         {
             internal object value;
-            public InputAction action { get; internal set; }
             public T ReadValue<T>() where T : struct => value is T v ? v : default;
         }
 
@@ -41,7 +40,7 @@ namespace UnityEngine.InputSystem
             foreach (InputAction action in enabledActions.ToArray())
             {
                 if (action.binding != bindingPath || !action.enabled) continue;
-                var context = new CallbackContext { value = value, action = action };
+                var context = new CallbackContext { value = value };
                 try { (cancel ? action.canceled : action.performed)?.Invoke(context); }
                 catch (Exception e) { EngineHost.LogException(e); }
             }
