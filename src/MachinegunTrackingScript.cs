@@ -20,11 +20,18 @@ public class MachinegunTrackingScript : MonoBehaviour {
                 currentTarget = null;
         }
     }
+    private void OnDisable() {
+        // Invokes outlive SetActive(false), so a gun whose parts go off stops firing here and
+        // takes the next lit enemy that enters once it runs again.
+        CancelInvoke();
+        currentTarget = null;
+    }
     private void OnTriggerEnter2D(Collider2D collision) {
-        // A new trigger entry is ignored while a live target exists, which keeps a second shoot
-        // schedule from starting.
+        // A new trigger entry is ignored while a live target exists. Otherwise the old shoot
+        // schedule, which may still run, is cancelled first, so only one schedule runs.
         if (currentTarget == null || !currentTarget.gameObject.activeSelf) {
             currentTarget = collision.transform;
+            CancelInvoke("shoot");
             InvokeRepeating("shoot", firingDelay, firingDelay);
         }
     }

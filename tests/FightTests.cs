@@ -80,6 +80,35 @@ public class FightTests : Driver
     }
 
     [Fact]
+    public void ASwitchedOffMachinegunStopsFiringAndTakesTheNextEnemyOnceOn()
+    {
+        Play();
+        StopSpawner();
+        Build("Machinegun", (-1, 0));
+        var health = SpawnEnemy(3, 0, 0).GetComponent<EnemyHealthScript>();
+        Run("wait 1.5", "mouse -1 0", "left", "click Disable", "wait 1");
+        int left = Field<int>(health, "health");
+        Run("wait 3");
+        Assert.Equal(left, Field<int>(health, "health"));
+        Run("click Enable", "wait 1.5");
+        Assert.Equal(left - 10, Field<int>(health, "health"));
+    }
+
+    [Fact]
+    public void AMachinegunFiresOneBulletEachSecondWhenItsTargetGoesUnlit()
+    {
+        Play();
+        StopSpawner();
+        Build("Machinegun", (-1, 0));
+        GameObject first = SpawnEnemy(3, 0, 0);
+        Run("wait 1.5");
+        first.transform.position = new Vector3(40, 40, 0);
+        var health = SpawnEnemy(0, 3, 0).GetComponent<EnemyHealthScript>();
+        Run("wait 4");
+        Assert.Equal(70, Field<int>(health, "health"));
+    }
+
+    [Fact]
     public void SpawnerSpawnsByItsModeAtItsPointsAndLogsItsTotals()
     {
         Play();
