@@ -22,7 +22,8 @@ public class GeneratorCommunicator : MonoBehaviour
 
     private void Start()
     {
-        // Every generator starts burning red ore, which also re-enables its active parts.
+        // Every generator starts burning red ore, which also re-enables its active parts when it
+        // has power.
         redOreProduce();
     }
 
@@ -54,6 +55,8 @@ public class GeneratorCommunicator : MonoBehaviour
     private void OnEnable()
     {
         infoPanel.SetActive(true);
+        health = healthScript.getHealth();
+        infoPanelScript.healthText.text = health.ToString() + " hp";
         // Rebinds the shared panel so its buttons act on this generator.
         infoPanelScript.setGeneratorCommunicator(this);
         infoPanelScript.setActiveParts(activeParts);
@@ -101,14 +104,16 @@ public class GeneratorCommunicator : MonoBehaviour
     }
 
     /// <summary>
-    /// Choosing an ore also switches the generator back on. The panel text is written even when
-    /// this generator is not the selected one.
+    /// Choosing an ore also switches the generator back on; when it has no power, its parts stay
+    /// off and no production starts. The panel text is written even when this generator is not
+    /// the selected one.
     /// </summary>
     public void redOreProduce()
     {
         ore = "red";
         active = true;
         activeParts.SetActive(true);
+        if (!activeParts.activeSelf) return;
         activeScript.setProductionToRedOre();
         infoPanelScript.oreText.text = ResourceData.generatorOreConsumption.ToString()+" ro";
         infoPanelScript.oreText.color = ResourceData.redOreColor;
@@ -121,6 +126,7 @@ public class GeneratorCommunicator : MonoBehaviour
         ore = "green";
         active = true;
         activeParts.SetActive(true);
+        if (!activeParts.activeSelf) return;
         activeScript.setProductionToGreenOre();
         infoPanelScript.oreText.text = ResourceData.generatorOreConsumption.ToString()+" go";
         infoPanelScript.oreText.color = ResourceData.greenOreColor;
@@ -133,6 +139,7 @@ public class GeneratorCommunicator : MonoBehaviour
         ore = "blue";
         active = true;
         activeParts.SetActive(true);
+        if (!activeParts.activeSelf) return;
         activeScript.setProductionToBlueOre();
         infoPanelScript.oreText.text = ResourceData.generatorOreConsumption.ToString()+" bo";
         infoPanelScript.oreText.color = ResourceData.blueOreColor;

@@ -23,6 +23,8 @@ public class MachinegunCommunicator : MonoBehaviour
     private void OnEnable()
     {
             infoPanel.SetActive(true);
+            health = healthScript.getHealth();
+            infoPanelScript.healthText.text = health.ToString() + " hp";
             infoPanelScript.setActiveParts(activeParts);
             if (activeParts.activeSelf)
             {

@@ -12,7 +12,7 @@ public class MiningDrillCommunicator : MonoBehaviour
     private bool active = true;
     private string product = "none";
     /// <summary>
-    /// Starts at 0, so the first Update writes the health text unless the health is already 0.
+    /// The health last written to the panel: OnEnable writes it, and Update when it changes.
     /// </summary>
     private int health = 0;
 
@@ -38,6 +38,8 @@ public class MiningDrillCommunicator : MonoBehaviour
         product = activeScript.getProduct();
         
         infoPanel.SetActive(true);
+        health = healthScript.getHealth();
+        infoPanelScript.healthText.text = health.ToString() + " hp";
         // Points the shared panel's buttons at this drill's parts.
         infoPanelScript.setActiveParts(activeParts);
 

@@ -11,7 +11,7 @@ public class PointLightCommunicator : MonoBehaviour
 
     private bool active = true;
     /// <summary>
-    /// Starts at 0, so the first Update writes health unless it is already 0.
+    /// The health last written to the panel: OnEnable writes it, and Update when it changes.
     /// </summary>
     private int health = 0;
 
@@ -34,6 +34,8 @@ public class PointLightCommunicator : MonoBehaviour
     /// </summary>
     void OnEnable() {
         infoPanel.SetActive(true);
+        health = healthScript.getHealth();
+        infoPanelScript.healthText.text = health.ToString() + " hp";
         infoPanelScript.setActiveParts(activeParts);
 
         if(activeParts.activeSelf == true) {

@@ -26,8 +26,8 @@ public class RafineryCommunicator : MonoBehaviour
 
 
     private void Start() {
-        // Runs once, after Awake and the first OnEnable, so every refinery begins producing red
-        // ore with its parts on, replacing what OnEnable showed.
+        // Runs once, after Awake and the first OnEnable, so every powered refinery begins
+        // producing red ore with its parts on, replacing what OnEnable showed.
         redOreProduce();
     }
 
@@ -66,6 +66,8 @@ public class RafineryCommunicator : MonoBehaviour
 
     private void OnEnable() {
         infoPanel.SetActive(true);
+        health = healthScript.getHealth();
+        infoPanelScript.healthText.text = health.ToString() + " hp";
         // Lets the panel's ore buttons reach this refinery rather than the previously selected
         // one.
         infoPanelScript.setRafineryCommunicator(this);
@@ -124,13 +126,15 @@ public class RafineryCommunicator : MonoBehaviour
 
 
     /// <summary>
-    /// Picking an ore also switches off parts back on. Setting active first keeps Update from
-    /// blanking the texts written below.
+    /// Picking an ore also switches off parts back on; without power they stay off, no production
+    /// starts and Update blanks the texts. Setting active first keeps Update from blanking the
+    /// texts written below.
     /// </summary>
     public void redOreProduce() {
         ore = "red";
         active = true;
         activeParts.SetActive(true);
+        if(activeParts.activeSelf == false) return;
         activeScript.setProductionToRedOre();
 
         infoPanelScript.oreText.text = ResourceData.rafineryOreConsumption.ToString() + " ro";
@@ -150,6 +154,7 @@ public class RafineryCommunicator : MonoBehaviour
         ore = "green";
         active = true;
         activeParts.SetActive(true);
+        if(activeParts.activeSelf == false) return;
         activeScript.setProductionToGreenOre();
 
         infoPanelScript.oreText.text = ResourceData.rafineryOreConsumption.ToString() + " go";
@@ -169,6 +174,7 @@ public class RafineryCommunicator : MonoBehaviour
         ore = "blue";
         active = true;
         activeParts.SetActive(true);
+        if(activeParts.activeSelf == false) return;
         activeScript.setProductionToBlueOre();
 
         infoPanelScript.oreText.text = ResourceData.rafineryOreConsumption.ToString() + " bo";

@@ -212,6 +212,33 @@ public class MapTests : Driver
     }
 
     [Fact]
+    public void AnUnpoweredGeneratorOrRafineryStartsNothingWhenItsOreIsPicked()
+    {
+        Play();
+        Build("Power station", (2, 0));
+        Build("Generator", (4, -1));
+        Build("Rafinery", (4, 1));
+        Run("mouse 2 0", "left", "click Destroy", "wait 0.1");
+        Run("mouse 4 -1", "left", "wait 0.1", "click Red ore", "mouse 4 1", "left", "wait 0.1", "click Red ore", "wait 6");
+        Assert.Equal(0, Amount("RedOreRate"));
+        Assert.Equal(200, Amount("RedOre"));
+        Assert.Equal(0, Amount("RedCrystals"));
+        Assert.Equal(200, Amount("Energy"));
+        Assert.Equal("none", TextOf("RafineryPanel/Ore"));
+        Assert.True(Active("Rafinery(Clone)/UnpoweredIcon"));
+    }
+
+    [Fact]
+    public void APanelShowsTheSelectedBuildingsOwnHealth()
+    {
+        Play();
+        Build("Point light", (-2, 2), (-2, -2));
+        Find("PointLight(Clone)", at: new Vector3(-2, 2, 0)).GetComponent<BuildingHealthScript>().takeDamage(25);
+        Run("mouse -2 2", "left", "wait 0.1", "right", "mouse -2 -2", "left", "wait 0.1", "right", "mouse -2 2", "left");
+        Assert.Equal("175 hp", TextOf("PointLightPanel/Health"));
+    }
+
+    [Fact]
     public void SelectingABuildingOpensItsPanelAndTheOverlayShowsWhileBuilding()
     {
         Play();
