@@ -242,14 +242,14 @@ public class MapTests : Driver
     public void SelectingABuildingOpensItsPanelAndTheOverlayShowsWhileBuilding()
     {
         Play();
-        int overlay = 1 << LayerMask.NameToLayer("EnergyHighlight");
-        Assert.Equal(0, Camera.main.cullingMask & overlay);
+        const string overlay = "object Base/ActiveParts/BuildingArea/AreaHighlight";
+        Assert.DoesNotContain(overlay, Run("show"));
         Run("click Spotlight");
-        Assert.NotEqual(0, Camera.main.cullingMask & overlay);
+        Assert.Contains(overlay, Run("show"));
         Run("mouse 1 0", "left", "right", "wait 0.1");
-        Assert.Equal(0, Camera.main.cullingMask & overlay);
+        Assert.DoesNotContain(overlay, Run("show"));
         Run("click Energy overlay");
-        Assert.NotEqual(0, Camera.main.cullingMask & overlay);
+        Assert.Contains(overlay, Run("show"));
 
         Run("mouse 1 0", "left", "wait 0.1");
         Assert.Equal("200 hp", TextOf("SpotlightPanel/Health"));

@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests : Driver
 {
     static Button ButtonOf(string path) => Find(path).GetComponent<Button>();
-    static bool Ticked(string button) => Find(button + "/Tick") != null;
+    bool Ticked(string button) => Run("show").Contains("/" + button + "/Tick");
 
     string StartLogged() => Logged(() => Start());
 
