@@ -47,7 +47,7 @@ namespace UnityEngine
         /// <summary>The file the prefs live in; the host sets it before the first use.</summary>
         public static string FilePath
         {
-            get => path ??= System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin", "playerprefs.txt");
+            get => path ??= System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-standin", "playerprefs.txt");
             set { path = value; loadedFrom = null; }
         }
 
