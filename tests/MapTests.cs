@@ -106,6 +106,24 @@ public class MapTests : Driver
         Assert.Equal(100, Amount("EnergyRate"));
     }
 
+    [Theory]
+    [InlineData("Power station", "Enable")]
+    [InlineData("Spotlight", "Enable")]
+    [InlineData("Machinegun", "Enable")]
+    [InlineData("Mining drill", "Enable")]
+    [InlineData("Rafinery", "Red ore")]
+    public void AnUnpoweredBuildingSwitchedOnLeavesTheEnergyRate(string building, string button)
+    {
+        Play();
+        Build("Power station", (2, 0));
+        Build(building, (4, 1));
+        Run("mouse 2 0", "left", "click Destroy", "wait 0.1");
+        int rate = Amount("EnergyRate");
+        Run("mouse 4 1", "left", "wait 0.1", "click " + button, "wait 0.1", "click " + button, "wait 0.1");
+        Assert.Equal("Warning: Building does not have access to power", Warning);
+        Assert.Equal(rate, Amount("EnergyRate"));
+    }
+
     [Fact]
     public void WithItsUpgradesAStationPowersTheRuinAndTheMushroom()
     {
@@ -228,14 +246,20 @@ public class MapTests : Driver
         Assert.True(Active("Rafinery(Clone)/UnpoweredIcon"));
     }
 
-    [Fact]
-    public void APanelShowsTheSelectedBuildingsOwnHealth()
+    [Theory]
+    [InlineData("Point light", "PointLight")]
+    [InlineData("Power station", "PowerStation")]
+    [InlineData("Mining drill", "MiningDrill")]
+    [InlineData("Generator", "Generator")]
+    [InlineData("Rafinery", "Rafinery")]
+    public void APanelShowsTheSelectedBuildingsOwnHealth(string building, string prefab)
     {
         Play();
-        Build("Point light", (-2, 2), (-2, -2));
-        Find("PointLight(Clone)", at: new Vector3(-2, 2, 0)).GetComponent<BuildingHealthScript>().takeDamage(25);
+        Build(building, (-2, 2), (-2, -2));
+        BuildingHealthScript health = Find(prefab + "(Clone)", at: new Vector3(-2, 2, 0)).GetComponent<BuildingHealthScript>();
+        health.takeDamage(25);
         Run("mouse -2 2", "left", "wait 0.1", "right", "mouse -2 -2", "left", "wait 0.1", "right", "mouse -2 2", "left");
-        Assert.Equal("175 hp", TextOf("PointLightPanel/Health"));
+        Assert.Equal(health.getHealth() + " hp", TextOf(prefab + "Panel/Health"));
     }
 
     [Fact]
