@@ -83,8 +83,8 @@ public class UpgradeButtonScript : MonoBehaviour
 
     public void onClick()
     {
-        // Crystals are only taken from the menu's in-memory totals; they reach PlayerPrefs when
-        // the menu saves on leaving, while upgrade keys are written immediately.
+        // Crystals are taken from the menu's totals, and both they and the upgrade keys are
+        // saved as soon as the purchase is made.
         if (manager.spendCrystals(redCrystalsPrice, greenCrystalsPrice, blueCrystalsPrice))
         {
             if (soloUpgrade)
@@ -109,6 +109,8 @@ public class UpgradeButtonScript : MonoBehaviour
             // Enables the next tier in this session without rebuilding the menu.
             if (nextButton != null)
                 nextButton.interactable = true;
+
+            manager.saveCrystals();
         }
         else
         {

@@ -58,7 +58,7 @@ public class UpgradeMenuScript : MonoBehaviour
         SceneManager.LoadScene("Map one");
     }
 
-    private void saveCrystals()
+    public void saveCrystals()
     {
         PlayerPrefs.SetInt("redCrystals", redCrystals);
         PlayerPrefs.SetInt("greenCrystals", greenCrystals);

@@ -71,6 +71,7 @@ public class MenuTests : Driver
         Assert.False(ButtonOf("machinegunRangeUpgrade1").interactable);
         Assert.True(ButtonOf("machinegunRangeUpgrade2").interactable);
         Assert.Equal("25", TextOf("UpgradeMenu/RedCrystals"));
+        Assert.Equal(25, PlayerPrefs.GetInt("redCrystals"));
 
         Run("click Tab Generator", "click generatorEnergyUpgrade1");
         Assert.Equal(10, PlayerPrefs.GetInt("generatorEnergyUpgrade"));
