@@ -95,13 +95,12 @@ public class ActionManagerScript : MonoBehaviour
         BoxCollider2D collider = building.GetComponent<BoxCollider2D>();
         LayerMask buildingLayerMask = LayerMask.GetMask("Buildings", "Enemies", "Ruins", "Holes");
 
-        // The size passed here is the prefab collider's offset, not its size, so the offset sets
-        // the probe box.
-        Collider2D buildingCollider = Physics2D.OverlapBox(position, collider.offset, 0, buildingLayerMask);
+        // The probe box is the prefab collider's size.
+        Collider2D buildingCollider = Physics2D.OverlapBox(position, collider.size, 0, buildingLayerMask);
 
         LayerMask areaLayerMask = LayerMask.GetMask("BuildingAreas");
 
-        Collider2D areaCollider = Physics2D.OverlapBox(position, collider.offset, 0, areaLayerMask);
+        Collider2D areaCollider = Physics2D.OverlapBox(position, collider.size, 0, areaLayerMask);
 
         // Occupancy is checked before the area, so an occupied tile shows the occupied warning
         // even when it is also outside any area.
