@@ -70,18 +70,18 @@ public class EnemyTests : Driver
     public void EnemyT3LearnsSharesAndForgetsLocations()
     {
         PlayAgainst("EnemyT3");
-        GameObject scout = SpawnEnemy(1.2f, -1, 0), ally = SpawnEnemy(5, 5, 0);
+        GameObject scout = SpawnEnemy(2.2f, -1, 0), ally = SpawnEnemy(5, 5, 0);
         var scoutMind = scout.GetComponent<EnemyT3>();
         var allyMind = ally.GetComponent<EnemyT3>();
         Kit.Set(scoutMind, "randomWanderChance", 0f);
         Kit.Set(allyMind, "randomWanderChance", 0f);
         Run("wait 0.6");
         Assert.True(Field<bool[]>(scoutMind, "knowsLocation")[0]);
-        Assert.Equal(new Vector3(1, -1, 0), Field<Vector3[]>(scoutMind, "bestLocation")[0]);
+        Assert.Equal(new Vector3(2, -1, 0), Field<Vector3[]>(scoutMind, "bestLocation")[0]);
         Assert.Equal(EnemyT3.TargetTypeT3.GreenOre, Field<EnemyT3.TargetTypeT3>(scoutMind, "lookingFor"));
         Run("wait 3");
         Assert.True(Field<bool[]>(allyMind, "knowsLocation")[0]);
-        Assert.Equal(new Vector3(1, -1, 0), Destination(ally));
+        Assert.Equal(new Vector3(2, -1, 0), Destination(ally));
 
         var nowhere = new Vector3(6, -6, 0);
         scoutMind.transferInfo(EnemyT3.TargetTypeT3.GreenOre, nowhere);

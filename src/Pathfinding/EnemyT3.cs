@@ -253,7 +253,7 @@ namespace Pathfinding
 
         /// <summary>
         /// Called by nearby allies. A known location is replaced only by a strictly closer one, and
-        /// the unit reroutes only if that type is its current goal.
+        /// the unit reroutes only if that type is its current goal and it is not attacking.
         /// </summary>
         public void transferInfo(TargetTypeT3 targetType, Vector3 targetPosition)
         {
@@ -261,7 +261,7 @@ namespace Pathfinding
             {
                 if (Vector3.Distance(transform.position, targetPosition) < Vector3.Distance(transform.position, bestLocation[(int)targetType]))
                 {
-                    if (lookingFor == targetType)
+                    if (lookingFor == targetType && state != State.Attacking)
                     {
                         bestLocation[(int)targetType] = targetPosition;
                         switchToSearching(targetPosition);
@@ -282,7 +282,7 @@ namespace Pathfinding
                     bestLocation[(int)targetType] = targetPosition;
                     circleManager.drawCircle(transform.position, getColor(targetType), 1f, 2f, 0.4f);
                     knowsLocation[(int)targetType] = true;
-                    if (lookingFor == targetType)
+                    if (lookingFor == targetType && state != State.Attacking)
                     {                        
                         switchToSearching(targetPosition);
                     }
