@@ -82,31 +82,31 @@ namespace Pathfinding
                 }
 
                 Vector3 colPosition = collision.gameObject.GetComponent<BulletScript>().startingPoint;
-                if (!knowsLocation[3])
+                if (!knowsLocation[(int)TargetTypeT3.Building])
                 {
                     circleManager.drawCircle(transform.position, getColor(TargetTypeT3.Building), 4f, 2f, 0.4f);
                 }
                 if (lookingFor == TargetTypeT3.Building)
                 {
-                    if(!knowsLocation[3])
+                    if(!knowsLocation[(int)TargetTypeT3.Building])
                     {
-                        bestLocation[3] = colPosition;
-                        knowsLocation[3] = true;
+                        bestLocation[(int)TargetTypeT3.Building] = colPosition;
+                        knowsLocation[(int)TargetTypeT3.Building] = true;
                         switchToSearching(collision.gameObject.GetComponent<BulletScript>().startingPoint);
                         return;
                     }
                     // Only a strictly closer shooter replaces the stored building. A hit from the
                     // same origin leaves the current path alone.
-                    if(colPosition != bestLocation[3] && Vector3.Distance(transform.position, colPosition) < Vector3.Distance(transform.position, bestLocation[3]))
+                    if(colPosition != bestLocation[(int)TargetTypeT3.Building] && Vector3.Distance(transform.position, colPosition) < Vector3.Distance(transform.position, bestLocation[(int)TargetTypeT3.Building]))
                     {
-                        bestLocation[3] = colPosition;
+                        bestLocation[(int)TargetTypeT3.Building] = colPosition;
                         switchToSearching(colPosition);
                     }
                 }
                 else
                 {
-                    bestLocation[3] = colPosition;
-                    knowsLocation[3] = true;
+                    bestLocation[(int)TargetTypeT3.Building] = colPosition;
+                    knowsLocation[(int)TargetTypeT3.Building] = true;
                     // Flees directly away from the shooter, at most 10 units. For example, a
                     // shooter 4 units east gives a target 4 units west, and one 25 units east
                     // still gives 10 units west.
