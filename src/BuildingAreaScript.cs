@@ -61,11 +61,11 @@ public class BuildingAreaScript : MonoBehaviour
 
         if (PlayerPrefs.GetInt("powerStationSymbiosisUpgrade", 0) == 1)
         {
-            Collider2D[] ruinsInArea = Physics2D.OverlapBoxAll(transform.position, buildingAreaSize, 0, LayerMask.GetMask("Mushrooms"));
+            Collider2D[] mushroomsInArea = Physics2D.OverlapBoxAll(transform.position, buildingAreaSize, 0, LayerMask.GetMask("Mushrooms"));
 
-            foreach (Collider2D ruin in ruinsInArea)
+            foreach (Collider2D mushroom in mushroomsInArea)
             {
-                PowerCounter buildingPowerCounter = ruin.gameObject.GetComponent<PowerCounter>();
+                PowerCounter buildingPowerCounter = mushroom.gameObject.GetComponent<PowerCounter>();
 
                 if (buildingPowerCounter != null)
                 {
@@ -116,11 +116,11 @@ public class BuildingAreaScript : MonoBehaviour
 
         if (PlayerPrefs.GetInt("powerStationSymbiosisUpgrade", 0) == 1)
         {
-            Collider2D[] ruinsInArea = Physics2D.OverlapBoxAll(transform.position, buildingAreaSize, 0, LayerMask.GetMask("Mushrooms"));
+            Collider2D[] mushroomsInArea = Physics2D.OverlapBoxAll(transform.position, buildingAreaSize, 0, LayerMask.GetMask("Mushrooms"));
 
-            foreach (Collider2D ruin in ruinsInArea)
+            foreach (Collider2D mushroom in mushroomsInArea)
             {
-                PowerCounter buildingPowerCounter = ruin.gameObject.GetComponent<PowerCounter>();
+                PowerCounter buildingPowerCounter = mushroom.gameObject.GetComponent<PowerCounter>();
 
                 if (buildingPowerCounter != null)
                 {
