@@ -152,7 +152,7 @@ namespace Pathfinding
                 }
                 else
                 {
-                    switchToWandering(1.5f);
+                    switchToWandering(sidestepMagnitude);
                 }
             }
         }
